@@ -1,0 +1,7 @@
+namespace Services
+{
+    /// <summary>
+    /// 网络请求错误
+    /// </summary>
+    public delegate void HttpErrorDelgate(string err);
+}

@@ -1,0 +1,19 @@
+using System.Data;
+using Newtonsoft.Json;
+
+namespace Services.Util
+{
+    public class JSONHelper
+    {
+        /// <summary>
+        /// {"name":[{"column":"value",...},...]} to a table named name; null when the array is empty.
+        /// </summary>
+        public static DataTable JsonToDataTable(string json)
+        {
+            DataSet set = JsonConvert.DeserializeObject<DataSet>(json);
+            if (set == null || set.Tables.Count == 0 || set.Tables[0].Rows.Count == 0)
+                return null;
+            return set.Tables[0];
+        }
+    }
+}
