@@ -5,7 +5,6 @@ using System.Windows.Controls;
 using System.Windows.Input;
 using System.Windows.Media;
 using System.Windows.Media.Imaging;
-using AutoUpdater;
 using NORSAFEN.HttpToolBox;
 using Services;
 using Services.Model;
