@@ -45,7 +45,8 @@ namespace NORSAFEN.Items
                 {
                     this.TextDesc.Text = "（" + value + "）";
                 }
-                this.TextDesc.Text = "";
+                else
+                    this.TextDesc.Text = "";
 
             }
         }

@@ -38,7 +38,7 @@ namespace NORSAFEN.LocalToolBox
             ToolBoxItemSplit spt = new ToolBoxItemSplit();
             this.box.Children.Add(spt);
 
-            int count = 0;
+            int count = LocalService.Instance.GetList().Count;
 
 
             //下载目录
