@@ -10,7 +10,8 @@ namespace Services.Util
         /// </summary>
         public static DataTable JsonToDataTable(string json)
         {
-            DataSet set = JsonConvert.DeserializeObject<DataSet>(json);
+            // Dates stay text, so every column of the server's string values is a string column.
+            DataSet set = JsonConvert.DeserializeObject<DataSet>(json, new JsonSerializerSettings() { DateParseHandling = DateParseHandling.None });
             if (set == null || set.Tables.Count == 0 || set.Tables[0].Rows.Count == 0)
                 return null;
             return set.Tables[0];
