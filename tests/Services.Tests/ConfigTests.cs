@@ -29,6 +29,8 @@ namespace Services.Tests
             DesignType type = new DesignType { F_ID = "20260101", F_Name = "常用", F_Order = "1" };
             service.Add(type);
             service.AddChild(type, new DesignItem { F_ID = "20260102", F_Name = "说明", F_Path = "/tmp/说明.txt" });
+            service.Add(new DesignType { F_ID = type.F_ID, F_Name = "重复" });
+            Assert.Same(type, service.GetModel(type.F_ID));
 
             XmlDocument saved = Saved("DesignConfig.xml", type.F_ID);
             Assert.Equal("常用", ((XmlElement)saved.SelectSingleNode("//model")).GetAttribute("F_Name"));
@@ -60,6 +62,9 @@ namespace Services.Tests
                 F_TypeID = 2, F_ID = 901, F_Name = "记事", F_Desc = "本地", F_EXENAME = "a.sh", F_ICONAME = "a.png",
                 F_Path = "a", F_Version = 1.5, F_Size = 2560, IsGo = true
             });
+
+            service.Add(new ToolList { F_ID = 901, F_Name = "重复" });
+            Assert.Equal("记事", service.GetModel(901).F_Name);
 
             XmlDocument saved = Saved("SystemConfig.xml", "901");
             Assert.Equal("记事", ((XmlElement)saved.SelectSingleNode("//model")).GetAttribute("F_Name"));
