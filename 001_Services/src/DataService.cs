@@ -2,6 +2,7 @@ using System;
 using System.Collections.Generic;
 using System.Text;
 using System.Data;
+using System.Net;
 using Services.Util;
 
 namespace Services
@@ -62,7 +63,7 @@ namespace Services
        /// </summary>
         public PagerTable GetFilterList(string temptype,string temporder,string tempfilter, int pageindex,int pagesize)
         {
-            string postdata = "type=" + temptype + "&order=" + temporder + "&filter=" + tempfilter + "&pageindex=" + pageindex + "&pagesize=" + pagesize;
+            string postdata = "type=" + WebUtility.UrlEncode(temptype) + "&order=" + WebUtility.UrlEncode(temporder) + "&filter=" + WebUtility.UrlEncode(tempfilter) + "&pageindex=" + pageindex + "&pagesize=" + pagesize;
             string url = "http://tool.example/WebService/List.ashx?" + postdata;
             HttpHelper http = new HttpHelper();
             // Only this request sets its own Timeout and ReadWriteTimeout (3000 each); the other

@@ -56,6 +56,11 @@ namespace Services.Tests
 
             Assert.Equal(0, table.TotalCount);
             Assert.Equal(0, table.DataSource.Rows.Count);
+
+            // A search text with a hash, an ampersand and a plus reaches the server whole.
+            PagerTable signs = DataService.Instance.GetFilterList("", "F_Order", "C# & C++", 0, 10);
+            Assert.Equal(0, signs.TotalCount);
+            Assert.Equal(new[] { "2" }, Ids(DataService.Instance.GetFilterList("", "F_Order", "Clock 时", 0, 10)));
         }
 
         [Fact]
