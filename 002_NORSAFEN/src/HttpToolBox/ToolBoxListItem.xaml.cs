@@ -117,7 +117,7 @@ namespace NORSAFEN.HttpToolBox
                 progressvalue = DecimalRoundUtil.Round(progressvalue, 4) * 100;
                 ProgressNumber.Text = progressvalue.ToString() + "%";
                 double speed = timespan.TotalSeconds;
-                double span = value / 1024;
+                double span = value / 1024.0;
                 if (speed != 0)
                 {
                     SpeedNumber.Text = DecimalRoundUtil.Round(span / speed, 2).ToString() + "KB";

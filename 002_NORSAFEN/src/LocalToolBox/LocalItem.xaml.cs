@@ -55,9 +55,11 @@ namespace NORSAFEN.LocalToolBox
                 // tooltip.
                 if (System.IO.File.Exists(item.F_Path))
                 {
-                    System.Drawing.Icon ico = IcoUtil.GetFileIcon(item.F_Path);
-
-                    img.Source = BitmapToBitmapImage(ico.ToBitmap());
+                    using (System.Drawing.Icon ico = IcoUtil.GetFileIcon(item.F_Path))
+                    using (System.Drawing.Bitmap bitmap = ico.ToBitmap())
+                    {
+                        img.Source = BitmapToBitmapImage(bitmap);
+                    }
                 }
             }
         }
@@ -93,6 +95,8 @@ namespace NORSAFEN.LocalToolBox
             // BitmapCacheOption.OnLoad the image may still read from it after EndInit.
             image.StreamSource = new MemoryStream(iconMS.ToArray());
             image.EndInit();
+            iconMS.Dispose();
+            result.Dispose();
             return image;
         }
 

@@ -49,7 +49,7 @@ namespace NORSAFEN.LocalToolBox
         {
             OpenFileDialog dialog = new OpenFileDialog();
             dialog.InitialDirectory = "c:\\";//注意这里写路径时要用c:\\而不是c:\ 
-            dialog.Filter = "文本文件|*.*|可运行文件|*.exe|所有文件|*.*";
+            dialog.Filter = "文本文件|*.txt|可运行文件|*.exe|所有文件|*.*";
             dialog.RestoreDirectory = true;
             dialog.FilterIndex = 1;
 

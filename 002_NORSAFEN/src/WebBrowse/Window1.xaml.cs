@@ -1,3 +1,4 @@
+using System;
 using System.Windows;
 using System.Windows.Input;
 using System.Windows.Media;
@@ -44,7 +45,14 @@ namespace NORSAFEN.WebBrowse
 
         private void Image_MouseLeftButtonDown(object sender, MouseButtonEventArgs e)
         {
-            System.Diagnostics.Process.Start(this.Url);
+            Uri link;
+            // Only absolute http or https links are started. Any other value from the server is
+            // ignored.
+            if (Uri.TryCreate(this.Url, UriKind.Absolute, out link)
+                && (link.Scheme == Uri.UriSchemeHttp || link.Scheme == Uri.UriSchemeHttps))
+            {
+                System.Diagnostics.Process.Start(link.AbsoluteUri);
+            }
         }
         private string Url
         {
