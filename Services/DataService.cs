@@ -49,9 +49,7 @@ namespace Services
             HttpResult result = http.GetHtml(item);
             if (result.StatusCode == System.Net.HttpStatusCode.OK)
             {
-                string d = result.Html;
-                DataTable ret = JSONHelper.JsonToDataTable(d);
-                return ret;
+                return JSONHelper.JsonToDataTable(result.Html);
             }
             else
                 HttpError("获取分类：" + result.Html);
@@ -80,8 +78,7 @@ namespace Services
             HttpResult result = http.GetHtml(item);
             if (result.StatusCode == System.Net.HttpStatusCode.OK)
             {
-                string d = result.Html;
-                DataTable ret = JSONHelper.JsonToDataTable(d);
+                DataTable ret = JSONHelper.JsonToDataTable(result.Html);
                 // A parsed table means the server also packed the total count into TableName;
                 // removing "tablename" and every double quote must leave a bare integer, e.g.
                 // tablename"25" gives 25, or int.Parse throws. A null table becomes an empty page
@@ -114,8 +111,7 @@ namespace Services
             HttpResult result = http.GetHtml(item);
             if (result.StatusCode == System.Net.HttpStatusCode.OK)
             {
-                string d = result.Html;
-                DataTable ret = JSONHelper.JsonToDataTable(d);
+                DataTable ret = JSONHelper.JsonToDataTable(result.Html);
                 // Both "no such record" and an empty reply come back as null, and only the first
                 // row is used.
                 if (ret != null&&ret.Rows.Count>0)
@@ -168,10 +164,9 @@ namespace Services
             HttpResult result = http.GetHtml(item);
             if (result.StatusCode == System.Net.HttpStatusCode.OK)
             {
-                string d = result.Html;
                 // The reply is a '$'-separated list and index counts from zero, so "a$b" with
                 // index 1 gives "b"; an index past the last part throws.
-                return d.Split('$')[index];
+                return result.Html.Split('$')[index];
             }
             else
                 HttpError("获取地址：" + result.Html);

@@ -234,22 +234,22 @@ namespace Services
 
             foreach (DesignType type in Dic.Values)
             {
-                XmlElement xettingnode = xmlDoc.CreateElement("model");
-                xettingnode.SetAttribute("F_ID", type.F_ID.ToString());
-                xettingnode.SetAttribute("F_Name", type.F_Name.ToString());
-                xettingnode.SetAttribute("F_Order", type.F_Order);
+                XmlElement modelnode = xmlDoc.CreateElement("model");
+                modelnode.SetAttribute("F_ID", type.F_ID.ToString());
+                modelnode.SetAttribute("F_Name", type.F_Name.ToString());
+                modelnode.SetAttribute("F_Order", type.F_Order);
                 foreach(DesignItem item in type.ChildRen.Values)
                 {
-                    XmlElement xettingsubnode = xmlDoc.CreateElement("item");
+                    XmlElement itemnode = xmlDoc.CreateElement("item");
 
-                    xettingsubnode.SetAttribute("F_ID", item.F_ID);
-                    xettingsubnode.SetAttribute("F_Name", item.F_Name);
-                    xettingsubnode.SetAttribute("F_Path", item.F_Path);
-                    xettingsubnode.SetAttribute("IsGo",item.IsGo.ToString() );
-                    xettingnode.AppendChild(xettingsubnode);
+                    itemnode.SetAttribute("F_ID", item.F_ID);
+                    itemnode.SetAttribute("F_Name", item.F_Name);
+                    itemnode.SetAttribute("F_Path", item.F_Path);
+                    itemnode.SetAttribute("IsGo",item.IsGo.ToString() );
+                    modelnode.AppendChild(itemnode);
  
                 }
-                root.AppendChild(xettingnode);
+                root.AppendChild(modelnode);
 
             }
             // The whole file is replaced from Dic, at the same path Read loads from.
