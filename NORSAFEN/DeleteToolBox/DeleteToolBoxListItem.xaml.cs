@@ -78,8 +78,7 @@ namespace NORSAFEN.DeleteToolBox
         /// </summary>
         public void Delete()
         {
-            LocalService vLocalService = LocalService.Instance;
-            vLocalService.Remove(this.m_List.F_ID);
+            LocalService.Instance.Remove(this.m_List.F_ID);
             ToolBoxItemManager.TempItems.Remove(this.m_List.F_ID);
             // The design tree is touched only for IsGo tools. If either the item or its parent
             // type is not found, that step is skipped without error.

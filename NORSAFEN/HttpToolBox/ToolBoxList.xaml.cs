@@ -74,24 +74,18 @@ namespace NORSAFEN.HttpToolBox
         void Instance_ToolBoxItemSelectEvent(ToolBoxItem t)
         {
             m_Type = "";
-            string txtTitleText = "";
-            string txtcountText = "";
 
             if (t.Row == null)
             {
                 m_Type = "";
-                txtTitleText = t.Title;
-                txtcountText = t.Count.ToString();
-                txttitle.Text = txtTitleText;
-                txtcount.Text = txtcountText;
+                txttitle.Text = t.Title;
+                txtcount.Text = t.Count.ToString();
             }
             else
             {
                 m_Type = t.Row["F_ID"].ToString();
-                txtTitleText = t.Row["F_Name"].ToString();
-                txtcountText = t.Count.ToString();
-                txttitle.Text = txtTitleText;
-                txtcount.Text = txtcountText;
+                txttitle.Text = t.Row["F_Name"].ToString();
+                txtcount.Text = t.Count.ToString();
             }
 
             txtFilter.Text = "";
@@ -105,13 +99,11 @@ namespace NORSAFEN.HttpToolBox
 
         public void DataBind()
         {
-            string type = m_Type;
-            string _m_Order = m_Order;
             string filter = txtFilter.Text.Trim();
 
             List.Children.Clear();
 
-            PagerTable table = DataService.Instance.GetFilterList(type, _m_Order, filter, DataPager.PageSize * (DataPager.PageIndex - 1), DataPager.PageSize);
+            PagerTable table = DataService.Instance.GetFilterList(m_Type, m_Order, filter, DataPager.PageSize * (DataPager.PageIndex - 1), DataPager.PageSize);
 
             if (table == null)
                 return;

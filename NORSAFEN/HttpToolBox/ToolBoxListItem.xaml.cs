@@ -42,7 +42,7 @@ namespace NORSAFEN.HttpToolBox
 
             txtScores.Text = m_Row["F_Scores"].ToString() + "分";
 
-            txtLoadCount.Text = DecimalRoundUtil.Round((double.Parse(m_Row["F_Size"].ToString())) / 1024, 2) + "KB";
+            txtLoadCount.Text = DecimalRoundUtil.Round(double.Parse(m_Row["F_Size"].ToString()) / 1024, 2) + "KB";
 
             string url = "http://tool.example/Files/" + m_Row["F_Ico"].ToString();
 
@@ -112,7 +112,7 @@ namespace NORSAFEN.HttpToolBox
         {
             this.Dispatcher.Invoke(new Action(() =>
             {
-                ProgressColorBar2.Width = max > 0 ? ((double)value / max) * (122) : 0;
+                ProgressColorBar2.Width = max > 0 ? ((double)value / max) * 122 : 0;
                 double progressvalue = max > 0 ? ((double)value / max) : 0;
                 progressvalue = DecimalRoundUtil.Round(progressvalue, 4) * 100;
                 ProgressNumber.Text = progressvalue.ToString() + "%";

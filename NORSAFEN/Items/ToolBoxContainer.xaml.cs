@@ -29,12 +29,11 @@ namespace NORSAFEN.Items
         /// </summary>
         private void InitControl()
         {
-            var vToolBoxTitle = new ToolBoxTitle();
-            vToolBoxTitle.Title = "软件分类";
-            vToolBoxTitle.Ico = new BitmapImage(new Uri("../Skin/bg/ico1.png", UriKind.Relative));
-            box.Children.Add(vToolBoxTitle);
-            var vToolBoxItemSplit = new ToolBoxItemSplit();
-            box.Children.Add(vToolBoxItemSplit);
+            var title = new ToolBoxTitle();
+            title.Title = "软件分类";
+            title.Ico = new BitmapImage(new Uri("../Skin/bg/ico1.png", UriKind.Relative));
+            box.Children.Add(title);
+            box.Children.Add(new ToolBoxItemSplit());
 
             int count = 0;
             var tb = new ToolBoxItem();

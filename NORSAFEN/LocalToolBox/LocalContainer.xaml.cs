@@ -68,11 +68,9 @@ namespace NORSAFEN.LocalToolBox
                 temp.ContextMenu = GetContextMenu(type);
                 this.box.Children.Add(temp);
             }
-             {
-                ToolBoxAdd itemAdd = new ToolBoxAdd();
-                itemAdd.MouseLeftButtonDown+=new MouseButtonEventHandler(itemAdd_MouseLeftButtonDown);
-                this.box.Children.Add(itemAdd);
-            }
+            ToolBoxAdd itemAdd = new ToolBoxAdd();
+            itemAdd.MouseLeftButtonDown+=new MouseButtonEventHandler(itemAdd_MouseLeftButtonDown);
+            this.box.Children.Add(itemAdd);
         }
 
         public ContextMenu GetContextMenu(DesignType type)

@@ -77,13 +77,11 @@ namespace NORSAFEN.LocalToolBox
                     System.Drawing.Color pixel = bitmap.GetPixel(i, j);
                     if (pixel.A == 0 || (pixel.R == 0 && pixel.G == 0 && pixel.B == 0))
                     {
-                        System.Drawing.Color color = System.Drawing.Color.FromArgb(0, 249, 249, 249);
-                        result.SetPixel(i, j, color);
+                        result.SetPixel(i, j, System.Drawing.Color.FromArgb(0, 249, 249, 249));
                     }
                     else
                     {
-                        System.Drawing.Color color2 = System.Drawing.Color.FromArgb((int)pixel.A, (int)pixel.R, (int)pixel.G, (int)pixel.B);
-                        result.SetPixel(i, j, color2);
+                        result.SetPixel(i, j, System.Drawing.Color.FromArgb(pixel.A, pixel.R, pixel.G, pixel.B));
                     }
                 }
             }
